@@ -13,7 +13,7 @@ using Xunit;
 
 namespace UpdateDownloader.Tests
 {
-	// Shows frmMain as Program.Main does, on a thread of its own, clicks its buttons, and answers every
+	// Shows frmMain as Program.Main does, on the tests' one UI thread, clicks its buttons, and answers every
 	// dialog that opens meanwhile, writing down what each one said.
 	internal sealed class MainWindow
 	{
