@@ -490,13 +490,18 @@ namespace UpdateDownloader
 				catch(Exception ex)
 				{
 					MessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					e.Cancel = true;
 				}
 			}
 		}
 
 		private void downloadWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			if (downloadList.Count > 0)
+			if (e.Cancelled || e.Error != null)
+			{
+				btnDownload.Enabled = true;
+			}
+			else if (downloadList.Count > 0)
 			{
 				downloadWorker.RunWorkerAsync();
 			}

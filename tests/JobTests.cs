@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Windows.Forms;
 using Xunit;
 
@@ -121,9 +122,24 @@ namespace UpdateDownloader.Tests
 			{
 				window.Click("btnDownload");
 				Assert.Equal("Download 3 file(s)", window.Control("btnDownload").Text);
+
+				//no network: the first file fails once, and the next click starts again
+				IWebProxy network = WebRequest.DefaultWebProxy;
+				TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+				closed.Start();
+				closed.Stop();
+				WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
+				try
+				{
+					window.Click("btnDownload");
+					window.WaitFor(() => window.Control("btnDownload").Enabled);
+				}
+				finally { WebRequest.DefaultWebProxy = network; }
+				Assert.Single(window.Dialogs);
+
 				window.Click("btnDownload");
 				window.WaitFor(() => window.Control("btnDownload").Text == "Your USB drive is up-to-date");
-				Assert.Equal(new[] { "Finished!" }, window.Dialogs);
+				Assert.Equal(new[] { window.Dialogs[0], "Finished!" }, window.Dialogs);
 				StatusStrip status = (StatusStrip)window.Control("statusStrip1");
 				Assert.Equal("install-obrorix-4.2.0.exe (0 KB)", status.Items["toolStripStatusLabel1"].Text);
 				Assert.Equal(100, ((ToolStripProgressBar)status.Items["toolStripProgressBar1"]).Value);
