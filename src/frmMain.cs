@@ -470,7 +470,7 @@ namespace UpdateDownloader
 						{
 							memoryStream.Write(buffer, 0, received);
 							totalReceived += received;
-							downloadWorker.ReportProgress(Math.Min(100, (int)(totalReceived * 100L / size)));
+							downloadWorker.ReportProgress(size > 0 ? Math.Min(100, (int)(totalReceived * 100L / size)) : 0);
 						}
 					} while(received > 0);
 					
