@@ -455,7 +455,13 @@ namespace UpdateDownloader
 					downloadWorker.ReportProgress(1);
 					
 					//Open stream
-					if(fileUrl.IndexOf("ftp://") > -1) request.Method = "RETR";
+					if(fileUrl.IndexOf("ftp://") > -1)
+					{
+						response.Close();
+						request = WebRequest.Create(fileUrl);
+						request.Method = "RETR";
+						response = request.GetResponse();
+					}
 					Stream responseStream = response.GetResponseStream();
 					
 					//Download data

@@ -148,7 +148,7 @@ namespace UpdateDownloader.Tests
 			{
 				{ "install-updatemanager-4.0.19.exe", "updatemanager-4.0.19.exe" },
 				{ "install-updatemanager-4.0.19.tar.gz", "updatemanager-4.0.19.tar.gz" },
-				{ "install-obrorix-4.2.0.exe", "obrorix-4.2.0.exe" },
+				{ "install-obrorix-4.2.0.exe", "obrorix-4.2.0.exe" }, //by FTP
 			};
 			string software = Path.Combine(drive, "software");
 			Assert.Equal(served.Keys.OrderBy(f => f), Directory.GetFiles(software).Select(Path.GetFileName).OrderBy(f => f));
