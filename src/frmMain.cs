@@ -54,8 +54,8 @@ namespace UpdateDownloader
 
         private void frmMain_Paint(object sender, PaintEventArgs e)
         {
-            var brush = new System.Drawing.Drawing2D.LinearGradientBrush(new RectangleF(0, 0, Width, Height), Color.MidnightBlue, Color.DodgerBlue, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
-            e.Graphics.FillRectangle(brush, new RectangleF(0, 0, Width, Height));
+            using (var brush = new System.Drawing.Drawing2D.LinearGradientBrush(new RectangleF(0, 0, Width, Height), Color.MidnightBlue, Color.DodgerBlue, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+                e.Graphics.FillRectangle(brush, new RectangleF(0, 0, Width, Height));
         }
 
         private void frmMain_Load(object sender, EventArgs e)
@@ -229,10 +229,13 @@ namespace UpdateDownloader
 		{
 			bool lgn = rdbMIVATIX3.Checked;
 			string url = (lgn ? "http://download.updates.example/software_versions.xml" : "http://download.updates.example/viper_versions.xml");
-            Stream stream = new System.Net.WebClient().OpenRead(url);
-            StreamReader stmReader = new StreamReader(stream);
-            docVersions = new XmlDocument();
-            docVersions.Load(stmReader);
+            using (System.Net.WebClient webClient = new System.Net.WebClient())
+            using (Stream stream = webClient.OpenRead(url))
+            using (StreamReader stmReader = new StreamReader(stream))
+            {
+                docVersions = new XmlDocument();
+                docVersions.Load(stmReader);
+            }
         }
 
 		//Compare local versions with remote versions
@@ -484,9 +487,8 @@ namespace UpdateDownloader
 
 					//Convert to binary & write to file
 					byte[] result = memoryStream.ToArray();
-					FileStream fileStream = new FileStream(fullName, FileMode.OpenOrCreate);
-					fileStream.Write(result, 0, result.Length);
-					fileStream.Close();
+					using (FileStream fileStream = new FileStream(fullName, FileMode.Create))
+						fileStream.Write(result, 0, result.Length);
 					responseStream.Close();
 					memoryStream.Close();
 					response.Close();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -25,11 +24,8 @@ namespace UpdateDownloader.Tests
 		//so every window of the tests lives on one thread
 		private static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
 
-		//Mono keeps a connection busy until its response stream is closed, and frmMain leaves the version
-		//list's open: once a run in the program, once a window here, so the tests need more than two
 		static MainWindow()
 		{
-			ServicePointManager.DefaultConnectionLimit = 100;
 			Thread thread = new Thread(() =>
 			{
 				SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
