@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
