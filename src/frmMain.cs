@@ -177,8 +177,7 @@ namespace UpdateDownloader
 				string[] files = Directory.GetFiles(directory);
 				for (int i = 0; i < files.Length; i++)
 				{
-					string file = files[i];
-					File.Delete(file);
+					File.Delete(files[i]);
 				}
 			}
 		}
@@ -226,8 +225,7 @@ namespace UpdateDownloader
 		//Load xml file containing version information and filepath
 		private void getVersionInfoFile()
 		{
-			bool lgn = rdbMIVATIX3.Checked;
-			string url = (lgn ? "http://download.updates.example/software_versions.xml" : "http://download.updates.example/viper_versions.xml");
+			string url = (rdbMIVATIX3.Checked ? "http://download.updates.example/software_versions.xml" : "http://download.updates.example/viper_versions.xml");
             using (System.Net.WebClient webClient = new System.Net.WebClient())
             using (Stream stream = webClient.OpenRead(url))
             using (StreamReader stmReader = new StreamReader(stream))
@@ -266,8 +264,7 @@ namespace UpdateDownloader
 						Version remoteVersion = new Version(toepassing.Version);
 						Version localVersion = getLocalVersion(toepassing.Name, "*.exe");
 						toepassing.WindowsUpdate = (localVersion == null || localVersion.CompareTo(remoteVersion) < 0);
-						bool unixVersion = !string.IsNullOrEmpty(toepassing.UnixVersion);
-						if (unixVersion)
+						if (!string.IsNullOrEmpty(toepassing.UnixVersion))
 						{
 							Version remoteUnixVersion = new Version(toepassing.UnixVersion);
 							Version localUnixVersion = getLocalVersion(toepassing.Name, "*.tar.gz");
